@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class NPCAttackSMB : StateMachineBehaviour
+{
+	public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+	{
+		animator.SendMessage("Method1");
+	}
+
+	public override void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+	{
+		animator.ResetTrigger("DamageTaken");
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class iAmYourMarck : MonoBehaviour
+{
+	/// <summary>
+	/// Needs a parent. The mark follows its x and z, keeps its own height and resets its local
+	/// rotation.
+	/// </summary>
+	private void Start()
+	{
+		this.pl = base.transform.parent;
+	}
+
+	private void Update()
+	{
+		base.transform.position = new Vector3(this.pl.position.x, base.transform.position.y, this.pl.position.z);
+		base.transform.localEulerAngles = this.rotation;
+	}
+
+	public Vector3 rotation;
+
+	private Transform pl;
+}
