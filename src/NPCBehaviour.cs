@@ -343,5 +343,5 @@ public class NPCBehaviour : Food {
     /// <summary>
     /// A killable NPC becomes edible once a corpse is allowed.
     /// </summary>
-    public override InterractableType interractale_type { get { return enable_to_eat ? InterractableType.EAT : InterractableType.KILL; } }
+    public override InterractableType interractale_type { get { return enable_to_eat ? InterractableType.Food : InterractableType.Enemy; } }
 }

@@ -176,6 +176,7 @@ public class PlayerController : Mono3DBehaviour
         inter_serch.Init(Interractable_Enter, Interractable_Exit);
         enemy_inter_serch.Init(InterractableEnemy_Enter, InterractableEnemy_Exit);
 
+        StartCoroutine("cr_EnergyConsume");
         StartCoroutine("cr_HungerConsume");
         StartCoroutine("cr_WaterConsume");
 

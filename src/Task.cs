@@ -42,8 +42,7 @@ public class Task {
     }
 
     public Task Copy () {
-        Task.TaskKeyValuePair[] copy_values = new Task.TaskKeyValuePair[task_keys_values.Length];
-        task_keys_values.CopyTo(copy_values, 0);
+        Task.TaskKeyValuePair[] copy_values = task_keys_values.Select(x => new Task.TaskKeyValuePair() { task_key = x.task_key, value = x.value }).ToArray();
         return new Task() 
         { 
             task_keys_values = copy_values, 

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class StatValuePair
+{
+    public StatType type;
+    public int value;
+}

@@ -1,0 +1,22 @@
+// Stand-in for the on-screen joystick packages (UnityStandardAssets.CrossPlatformInput and
+// CnControls): one set of virtual axes that the host sets, as a thumb on the stick would.
+using System.Collections.Generic;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public static class CrossPlatformInputManager
+    {
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
+        public static void SetAxis(string name, float value) { axes[name] = UnityEngine.Mathf.Clamp(value, -1, 1); }
+    }
+}
+
+namespace CnControls
+{
+    public static class CnInputManager
+    {
+        public static float GetAxisRaw(string name) { return UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis(name); }
+    }
+}
