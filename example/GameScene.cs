@@ -355,7 +355,7 @@ public class GameScene
         Transform lake = New<Transform>("Lake", task.MP.transform);
         lake.position = new Vector3(60, 0, -60);
 
-        Food water = New<Food>("Water");
+        Food water = New<Food>("LakeWater");
         water.transform.position = lake.position;
         water.gameObject.AddComponent<BoxCollider>().size = new Vector3(20, 1, 20);
         water.gameObject.AddComponent<QuestItem>();

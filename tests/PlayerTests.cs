@@ -1,0 +1,216 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class PlayerTests : GameTest
+{
+    [Fact]
+    public void Job02_Fly()
+    {
+        Load();
+        CrossPlatformInputManager.SetAxis("Vertical", 1);
+        Host.Run(1);
+        Assert.InRange(Player.position.z, 9, 11);
+
+        CrossPlatformInputManager.SetAxis("Vertical", 0);
+        Host.Run(1);
+        float glided = Player.position.z;
+        Assert.True(glided > 10.2f && glided < 11.5f, "inertia carries the bird on: " + glided);
+
+        CrossPlatformInputManager.SetAxis("Horizontal", 1);
+        Host.Run(1);
+        Assert.InRange(Player.RotY, 31, 33);
+
+        HeightSlider height = Player.playerHeight;
+        height.OnPointerDown(new PointerEventData());
+        height.slider.value = 1;
+        float y = Player.position.y;
+        Host.Run(1);
+        Assert.InRange(Player.position.y - y, 19, 21);
+        height.OnPointerUp(new PointerEventData());
+        Assert.Equal(0.5f, height.slider.value);
+
+        Touch(Player.GetComponentsInChildren<PlayerGroundChecker>()[0], scene.ground.GetComponent<BoxCollider>());
+        Assert.True(Player.IsGrounded);
+        CrossPlatformInputManager.SetAxis("Vertical", 1);
+        Host.Run(0.1f);
+        Assert.Equal(0.02f, Player.anim.GetFloat("Speed"), 3);
+        Touch(Player.GetComponentsInChildren<PlayerGroundChecker>()[0], scene.ground.GetComponent<BoxCollider>(), "OnTriggerExit");
+        Assert.False(Player.IsGrounded);
+    }
+
+    [Fact]
+    public void Job03_Energy()
+    {
+        Load();
+        Host.Click(scene.attack);
+        Host.Click(scene.fireball);
+        Assert.Equal(85, Stats[StatType.energy]);
+        Host.Run(2);
+        Assert.Equal(100, Stats[StatType.energy]);
+
+        CrossPlatformInputManager.SetAxis("Vertical", 1);
+        Host.Run(51);
+        Assert.Equal(99, Stats[StatType.energy]);
+
+        Stats[StatType.energy] = 50;
+        float z = Player.position.z;
+        Host.Run(1);
+        Assert.InRange(Player.position.z - z, 4.5f, 5.5f);
+    }
+
+    [Fact]
+    public void Job04_Jump()
+    {
+        Load();
+        Assert.True(Host.Click(scene.jump));
+        Assert.Equal(95, Stats[StatType.energy]);
+        Assert.True(Player.anim.GetBool("Jump"));
+        Assert.Equal(new Vector3(0, 10, 10), Player.GetComponent<Rigidbody>().velocity);
+        Assert.True(Sounder.Instance.IsPlaying("jump"));
+        Assert.False(Host.Click(scene.jump));
+        Host.Run(0.5f);
+        Assert.InRange(Player.jump_button.fill.fillAmount, 0.45f, 0.55f);
+        Host.Run(0.6f);
+        Assert.True(scene.jump.interactable);
+        Assert.False(Player.jump_button.fill.enabled);
+
+        Player.Jump();
+        Assert.Equal(100, Stats[StatType.energy]);
+        Player.SendMessage("OnCollisionEnter", new Collision(scene.ground.GetComponent<Collider>(), Vector3.zero));
+        Player.Jump();
+        Assert.Equal(95, Stats[StatType.energy]);
+    }
+
+    [Fact]
+    public void Job05_TailAttack()
+    {
+        Load();
+        NPCBehaviour fox = Spawn("Fox", Player.position + new Vector3(0, 0, 2));
+        Touch(Player.inter_serch, fox);
+        Ally friend = scene.allies.allies[0];
+        friend.AddToHerd();
+
+        Host.Click(scene.attack);
+        Assert.Equal(15, fox.HP);
+        Assert.Equal(0.75f, fox.indicator.value);
+        Assert.Equal(NPCBehaviour.States.Panic, fox.state);
+        Assert.True(friend.anim.GetBool("Agrro"));
+        Assert.True(friend.AttackingEnemy);
+        InGamePopup popup = scene.pull.GetComponentsInChildren<InGamePopup>().Single();
+        Assert.Equal("-5", popup.label.text);
+        Assert.Equal(Color.red, popup.label.color);
+        Host.Run(1.1f);
+        Assert.False(popup.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Job06_FireballAttack()
+    {
+        Load();
+        NPCBehaviour wolf = Spawn("Wolf", Player.position + new Vector3(0, 0, 10));
+        Touch(Player.enemy_inter_serch, wolf);
+        Host.Click(scene.fireball);
+        Assert.Equal(90, Stats[StatType.energy]);
+        Host.Run(0.6f);
+        GameObject ball = GameObject.Find("PlayerFireball(Clone)");
+        Assert.True(Vector3.Dot((wolf.position - ball.transform.position).normalized, ball.transform.forward) > 0.99f);
+        Touch(ball.GetComponent<Fireball>(), wolf);
+        Assert.Equal(20, wolf.HP);
+        Host.Run(0.4f);
+        Assert.True(ball == null);
+
+        Touch(Player.enemy_inter_serch, wolf, "OnTriggerExit");
+        Host.Run(3);
+        Host.Click(scene.fireball);
+        Host.Run(1.5f);
+        ball = GameObject.Find("PlayerFireball(Clone)");
+        Assert.InRange(ball.transform.position.z, 30, 50);
+        Host.Run(2.5f);
+        Assert.True(ball == null);
+    }
+
+    [Fact]
+    public void Job07_GrabAndDrop()
+    {
+        StaticData.MissionLevel = 4;
+        Load();
+        NPCBehaviour snake = scene.task.Current_task.point.GetComponent<NPCBehaviour>();
+        snake.position = Player.position + Vector3.forward;
+        Touch(Player.inter_serch, snake);
+        Host.Click(scene.grab);
+        Assert.Same(Player.GrapTarget, snake.transform.parent);
+        Assert.False(snake.enabled);
+        Assert.Equal("Farm", scene.task.Current_task.point.name);
+
+        Touch(scene.task, snake.InteractableTrigger);
+        Host.Click(scene.grab);
+        Assert.Null(snake.transform.parent);
+        Assert.True(snake.enabled);
+        Assert.Equal(400, StaticData.GoldCurrent);
+        Assert.Equal(5, StaticData.MissionLevel);
+
+        Host.Click(scene.winContinue);
+        snake = Spawn("Snake", Player.position + Vector3.forward);
+        Touch(Player.inter_serch, snake);
+        Host.Click(scene.grab);
+        Touch(Player.GetComponentsInChildren<PlayerGroundChecker>()[0], scene.ground.GetComponent<BoxCollider>());
+        Host.Run(0.1f);
+        Assert.Null(snake.transform.parent);
+    }
+
+    [Fact]
+    public void Job08_EatAndDrink()
+    {
+        StaticData.MissionLevel = 2;
+        Load();
+        Food water = GameObject.Find("LakeWater").GetComponent<Food>();
+        Stats[StatType.water] = 50;
+        Touch(Player.inter_serch, water);
+        Assert.True(scene.eat.gameObject.activeSelf);
+        Assert.Equal("drink", Player.btn_eat_image.sprite.name);
+        Host.Click(scene.eat);
+        Assert.Equal(80, Stats[StatType.water]);
+        Assert.True(Sounder.Instance.IsPlaying("drink"));
+        Touch(Player.inter_serch, water, "OnTriggerExit");
+        Assert.False(scene.eat.gameObject.activeSelf);
+
+        NPCBehaviour fox = scene.task.Current_task.point.GetComponent<NPCBehaviour>();
+        Touch(Player.inter_serch, fox);
+        Assert.False(scene.eat.gameObject.activeSelf);
+        fox.TakeDamage(100);
+        Assert.Equal("eat", Player.btn_eat_image.sprite.name);
+        Stats[StatType.hunger] = 50;
+        Host.Click(scene.eat);
+        Assert.Equal(90, Stats[StatType.hunger]);
+        Assert.Equal(200, StaticData.GoldCurrent);
+        Assert.False(fox.Dead, "the eaten fox went back to the pool and came out again as the next target");
+    }
+
+    [Fact]
+    public void Job09_Survival()
+    {
+        Load();
+        Stats[StatType.hunger] = 1;
+        Stats[StatType.water] = 0;
+        Host.Run(2);
+        Assert.Equal(0, Stats[StatType.hunger]);
+        Assert.False(Player.hunger_indicator.Panic);
+        Host.Run(2);
+        Assert.Equal(95, Stats[StatType.health]);
+        Assert.True(Player.hunger_indicator.Panic);
+        Assert.Equal(0.95f, Player.hp_indicator.Value);
+        Host.Run(1);
+        Assert.Equal(90, Stats[StatType.health]);
+        Assert.True(Player.water_indicator.Panic);
+
+        Assert.True(Heyzap.HZInterstitialAd.IsAvailable());
+        Stats[StatType.health] = 5;
+        Host.Run(1);
+        Assert.True(MainConroller.Instance.lose_screen.activeSelf);
+        Assert.Equal(0, Time.timeScale);
+        Assert.False(Heyzap.HZInterstitialAd.IsAvailable());
+    }
+}
