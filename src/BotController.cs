@@ -108,7 +108,7 @@ public class BotController : MonoBehaviour
         {
             yield return wfs;
 
-            for (int i = 0; i < objects_spawned.Count; i++)
+            for (int i = objects_spawned.Count - 1; i >= 0; i--)
             {
                 // Objects flagged dontDestroy stay out however far away they are.
                 if (Vector3.SqrMagnitude(objects_spawned[i].position - player.position) > destroy_radius_sqr && !objects_spawned[i].NPC.dontDestroy)

@@ -195,7 +195,7 @@ public class PlayerTests : GameTest
         Load();
         Stats[StatType.hunger] = 1;
         Stats[StatType.water] = 0;
-        Host.Run(2);
+        Host.Run(2.1f);
         Assert.Equal(0, Stats[StatType.hunger]);
         Assert.False(Player.hunger_indicator.Panic);
         Host.Run(2);

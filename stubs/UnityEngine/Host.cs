@@ -28,7 +28,8 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static List<Component> pending;
-        internal static float time, unscaledTime, fixedLag;
+        internal static double time, unscaledTime;
+        static float fixedLag;
         internal static bool inFixedStep;
         static int frame;
 
@@ -36,7 +37,7 @@ namespace UnityEngine
         {
             public MonoBehaviour target;
             public string method;
-            public float time;
+            public double time;
         }
 
         /// <summary>Destroys every object that is not kept, builds the new scene, then wakes it in creation order.</summary>
@@ -116,14 +117,14 @@ namespace UnityEngine
                 inFixedStep = false;
             }
             Tick("Update");
-            foreach (Invocation inv in invokes.Where(i => i.time <= time).ToArray())
+            foreach (Invocation inv in invokes.Where(i => i.time <= time + 1e-5).ToArray())
             {
                 invokes.Remove(inv);
                 if (inv.target) Safe(inv.target, inv.method);
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 foreach (Coroutine c in mb.routines.ToArray())
-                    if (c.stepFrame < frame && (c.waitFor == null ? c.resumeAt <= time : c.waitFor.isDone) && mb.gameObject.activeInHierarchy) Step(c);
+                    if (c.stepFrame < frame && (c.waitFor == null ? c.resumeAt <= time + 1e-5 : c.waitFor.isDone) && mb.gameObject.activeInHierarchy) Step(c);
             Tick("LateUpdate");
             foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
             destroyQueue.Clear();

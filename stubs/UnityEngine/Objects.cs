@@ -200,7 +200,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Time.time + time });
+            Host.invokes.Add(new Host.Invocation { target = this, method = methodName, time = Host.time + time });
         }
 
         public static void print(object message) { Debug.Log(message); }
@@ -219,7 +219,7 @@ namespace UnityEngine
         internal MonoBehaviour owner;
         internal IEnumerator routine;
         internal string name;
-        internal float resumeAt;
+        internal double resumeAt;
         internal WWW waitFor;
         internal int stepFrame;
 

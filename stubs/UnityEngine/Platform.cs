@@ -12,10 +12,10 @@ namespace UnityEngine
     {
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
-        public static float time { get { return Host.time; } }
+        public static float time { get { return (float)Host.time; } }
         public static float deltaTime { get { return Host.inFixedStep ? fixedDeltaTime : Host.frameTime * timeScale; } }
         public static float unscaledDeltaTime { get { return Host.frameTime; } }
-        public static float realtimeSinceStartup { get { return Host.unscaledTime; } }
+        public static float realtimeSinceStartup { get { return (float)Host.unscaledTime; } }
     }
 
     public enum KeyCode { Return = 13, M = 109, V = 118 }
