@@ -372,7 +372,7 @@ public class GameScene
 
         task.tasks = new List<Task>
         {
-            Mission(TaskAction.Kill, null, 0, null, 0, 0, EnumNameModelBirds.Owl, "Fly free"),
+            Mission(TaskAction.Reach, null, 0, null, 0, 0, EnumNameModelBirds.Owl, "Fly free"),
             Mission(TaskAction.Kill, "Fox", 2, null, 30, 100, EnumNameModelBirds.Owl, "Hunt down 2 foxes"),
             Mission(TaskAction.Eat, "Fox", 1, null, 30, 200, EnumNameModelBirds.Eagle, "Eat a fox"),
             Mission(TaskAction.Reach, null, 0, nest, 20, 300, EnumNameModelBirds.Eagle, "Follow the guide to the nest"),

@@ -84,11 +84,10 @@ namespace UnityEngine
             {
                 Camera.current = cam;
                 foreach (Renderer r in Live<Renderer>().Where(r => r.enabled)) r.SendMessage("OnWillRenderObject");
-                RenderTexture source = new RenderTexture(), destination = new RenderTexture();
                 foreach (MonoBehaviour mb in cam.GetComponents<MonoBehaviour>().Where(b => b.isActiveAndEnabled))
                 {
                     MethodInfo m = FindMethod(mb.GetType(), "OnRenderImage");
-                    if (m != null) Call(mb, m, new object[] { source, destination });
+                    if (m != null) Call(mb, m, new object[] { new RenderTexture(), cam.targetTexture ?? new RenderTexture() });
                 }
                 Camera.current = null;
             }

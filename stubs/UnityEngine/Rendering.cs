@@ -34,6 +34,7 @@ namespace UnityEngine
     {
         public static Camera current;
         public float[] layerCullDistances = new float[32];
+        public RenderTexture targetTexture;
     }
 
     public sealed class Light : Behaviour
