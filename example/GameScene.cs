@@ -201,7 +201,7 @@ public class GameScene
 
         allies = New<AllyController>("Allies");
         GameObject baby = AllyBird("Baby", prefabs, null).gameObject;
-        allies.allies = Enumerable.Range(1, 4).Select(i => AllyBird("Ally" + i, allies.transform, baby)).ToList();
+        allies.allies = Enumerable.Range(1, 5).Select(i => AllyBird("Ally" + i, allies.transform, baby)).ToList();
         for (int i = 0; i < allies.allies.Count; i++) allies.allies[i].transform.position = new Vector3(40 + 10 * i, 0, 40);
 
         BuildMenu();
@@ -422,7 +422,7 @@ public class GameScene
         statistics.hunger = New<Text>("Hunger", statistics.transform);
         statistics.water = New<Text>("Water", statistics.transform);
         statistics.herd_parent = New<RectTransform>("Herd", statistics.transform);
-        statistics.herd = Enumerable.Range(1, 4).Select(i => Inactive(New<Image>("Ally" + i, statistics.herd_parent).gameObject)).ToArray();
+        statistics.herd = Enumerable.Range(1, 5).Select(i => Inactive(New<Image>("Ally" + i, statistics.herd_parent).gameObject)).ToArray();
         statistics.breed = Enumerable.Range(1, 3).Select(i => Inactive(New<Image>("Baby" + i, statistics.transform).gameObject)).ToArray();
         statistics.message_herd = New<Text>("NoHerd", statistics.transform);
         statistics.message_breed = New<Text>("NoBabies", statistics.transform);

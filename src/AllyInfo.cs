@@ -47,7 +47,7 @@ public class AllyInfo
 					return i;
 				}
 			}
-			return 0;
+			return levels_to_child.Length;
 		}
 	}
 	
@@ -62,7 +62,7 @@ public class AllyInfo
 					return i;
 				}
 			}
-			return 0;
+			return levels_to_ally.Length;
 		}
 	}
 

@@ -69,7 +69,7 @@ public class ProgressTests : GameTest
         PlayerPrefs.SetString("TamedAllies", "0,2");
         StaticData.ally_info.Init(2, 1);
         Load();
-        Assert.Equal(new[] { true, false, true, false }, scene.allies.allies.Select(a => a.ally));
+        Assert.Equal(new[] { true, false, true, false, false }, scene.allies.allies.Select(a => a.ally));
         Assert.Equal(new Vector3(-30, 0.5f, -25), scene.allies.allies[0].transform.position);
         Assert.Equal(new Vector3(-15, 0.5f, -25), scene.allies.allies[2].transform.position);
         Assert.Equal(new Vector3(0, 0.5f, -50), GameObject.Find("Child").transform.position);
@@ -146,7 +146,7 @@ public class ProgressTests : GameTest
         Host.Run(Host.frameTime);
         Assert.Equal("Level: 3", scene.statistics.level.text);
         Assert.Equal("Hunger: 100", scene.statistics.hunger.text);
-        Assert.Equal(new[] { true, true, false, false }, scene.statistics.herd.Select(h => h.activeSelf));
+        Assert.Equal(new[] { true, true, false, false, false }, scene.statistics.herd.Select(h => h.activeSelf));
         Assert.Equal(new[] { true, false, false }, scene.statistics.breed.Select(b => b.activeSelf));
         Assert.False(scene.statistics.message_herd.gameObject.activeSelf);
         Assert.Equal(200, scene.statistics.herd_parent.sizeDelta.x);
