@@ -17,7 +17,6 @@ public class HealthIndicator : MonoBehaviour
 
     public float value
     {
-        get { return fill.fillAmount; }
         set { fill.fillAmount = value; }
     }
 

@@ -11,13 +11,11 @@ public class Indicator : MonoBehaviour
 
     public float Value
     {
-        get { return fill.fillAmount; }
         set { fill.fillAmount = value; }
     }
 
     public bool Panic
     {
-        get { return panic_sign.activeSelf; }
         set { panic_sign.SetActive(value); }
     }
 }

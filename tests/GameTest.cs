@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
         UnityEngine.Random.InitState(7);
         CrossPlatformInputManager.SetAxis("Horizontal", 0);
         CrossPlatformInputManager.SetAxis("Vertical", 0);
+        Time.timeScale = 1;
         Host.Errors.Clear();
     }
 
@@ -52,6 +53,18 @@ public abstract class GameTest : IDisposable
         Transform npc = scene.bots.GetNPCWithKeyCatch(key);
         npc.position = position;
         return npc.GetComponent<NPCBehaviour>();
+    }
+
+    /// <summary>On the catch mission: its target snake, brought into reach and grabbed.</summary>
+    protected NPCBehaviour GrabTheSnake()
+    {
+        StaticData.MissionLevel = 4;
+        Load();
+        NPCBehaviour snake = scene.task.Current_task.point.GetComponent<NPCBehaviour>();
+        snake.position = Player.position + Vector3.forward;
+        Touch(Player.inter_serch, snake);
+        Host.Click(scene.grab);
+        return snake;
     }
 
     public void Dispose()

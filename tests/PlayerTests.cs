@@ -95,7 +95,7 @@ public class PlayerTests : GameTest
 
         Host.Click(scene.attack);
         Assert.Equal(15, fox.HP);
-        Assert.Equal(0.75f, fox.indicator.value);
+        Assert.Equal(0.75f, fox.indicator.fill.fillAmount);
         Assert.Equal(NPCBehaviour.States.Panic, fox.state);
         Assert.True(friend.anim.GetBool("Agrro"));
         Assert.True(friend.AttackingEnemy);
@@ -135,12 +135,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void Job07_GrabAndDrop()
     {
-        StaticData.MissionLevel = 4;
-        Load();
-        NPCBehaviour snake = scene.task.Current_task.point.GetComponent<NPCBehaviour>();
-        snake.position = Player.position + Vector3.forward;
-        Touch(Player.inter_serch, snake);
-        Host.Click(scene.grab);
+        NPCBehaviour snake = GrabTheSnake();
         Assert.Same(Player.GrapTarget, snake.transform.parent);
         Assert.False(snake.enabled);
         Assert.Equal("Farm", scene.task.Current_task.point.name);
@@ -197,14 +192,14 @@ public class PlayerTests : GameTest
         Stats[StatType.water] = 0;
         Host.Run(2.1f);
         Assert.Equal(0, Stats[StatType.hunger]);
-        Assert.False(Player.hunger_indicator.Panic);
+        Assert.False(Player.hunger_indicator.panic_sign.activeSelf);
         Host.Run(2);
         Assert.Equal(95, Stats[StatType.health]);
-        Assert.True(Player.hunger_indicator.Panic);
-        Assert.Equal(0.95f, Player.hp_indicator.Value);
+        Assert.True(Player.hunger_indicator.panic_sign.activeSelf);
+        Assert.Equal(0.95f, Player.hp_indicator.fill.fillAmount);
         Host.Run(1);
         Assert.Equal(90, Stats[StatType.health]);
-        Assert.True(Player.water_indicator.Panic);
+        Assert.True(Player.water_indicator.panic_sign.activeSelf);
 
         Assert.True(Heyzap.HZInterstitialAd.IsAvailable());
         Stats[StatType.health] = 5;

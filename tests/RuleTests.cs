@@ -187,12 +187,7 @@ public class RuleTests : GameTest
     [Fact]
     public void TaskController_CatchCountsOnlyDropsInTheZone()
     {
-        StaticData.MissionLevel = 4;
-        Load();
-        NPCBehaviour snake = scene.task.Current_task.point.GetComponent<NPCBehaviour>();
-        snake.position = Player.position + Vector3.forward;
-        Touch(Player.inter_serch, snake);
-        Host.Click(scene.grab);
+        NPCBehaviour snake = GrabTheSnake();
         Touch(scene.task, Player);
         Host.Click(scene.grab);
         Assert.Equal("Completed: 0/1", scene.task.task_box.progress.text);

@@ -44,7 +44,6 @@ namespace UnityEngine
         public static void LoadScene(Action build)
         {
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !kept.Contains(o)).ToArray()) DestroyNow(go);
-            Time.timeScale = 1;
             pressed.Clear();
             destroyQueue.Clear();
             pending = new List<Component>();
@@ -123,7 +122,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 foreach (Coroutine c in mb.routines.ToArray())
-                    if (c.stepFrame < frame && (c.waitFor == null ? c.resumeAt <= time + 1e-5 : c.waitFor.isDone) && mb.gameObject.activeInHierarchy) Step(c);
+                    if (c.stepFrame < frame && mb.routines.Contains(c) && (c.waitFor == null ? c.resumeAt <= time + 1e-5 : c.waitFor.isDone) && mb.gameObject.activeInHierarchy) Step(c);
             Tick("LateUpdate");
             foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
             destroyQueue.Clear();

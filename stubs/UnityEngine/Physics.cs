@@ -65,7 +65,6 @@ namespace UnityEngine
     public sealed class CapsuleCollider : Collider
     {
         public float height = 2;
-        public float radius = 0.5f;
     }
 
     public sealed class Rigidbody : Component
