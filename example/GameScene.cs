@@ -167,7 +167,7 @@ public class GameScene
     void Build()
     {
         prefabs = Inactive(new GameObject("Prefabs")).transform;
-        hud = New<Canvas>("HUD").gameObject.AddComponent<RectTransform>() as RectTransform;
+        hud = New<Canvas>("HUD").gameObject.AddComponent<RectTransform>();
         main = New<MainConroller>("MainConroller");
         New<Sounder>("Sounder");
         GameObject ads = new GameObject("Ads");
@@ -188,7 +188,7 @@ public class GameScene
         bots.max_objects = 8;
         bots.respawn_cd = 1;
         bots.layer_mask = 1 << GroundLayer;
-        bots.setOfBot = new[] { new BotSet { objectWithAllowedLayer = ground, keys = new[] { "Fox", "Wolf", "Snake", "Owl" }, density = 1 } };
+        bots.setOfBot = new[] { new BotSet { objectWithAllowedLayer = ground, keys = new[] { "Fox", "Wolf", "Snake", "Owl" } } };
 
         pull = New<MonoPull>("Pull");
         InGamePopup popup = New<InGamePopup>("Popup", New<Transform>("Popup", pull.transform));
@@ -345,7 +345,8 @@ public class GameScene
         task.task_box.task = New<Text>("Task", task.task_box.transform);
         task.task_box.progress = New<Text>("Progress", task.task_box.transform);
         task.arrow = Inactive(New<Transform>("Arrow", player.transform).gameObject).transform;
-        task.lvlFiled = Inactive(New<InputField>("LevelField", hud).gameObject).GetComponent<InputField>();
+        task.lvlFiled = New<InputField>("LevelField", hud);
+        Inactive(task.lvlFiled.gameObject);
         task.MarkTarget = new GameObject("MarkTarget");
         task.MP = New<MissionPoints>("MissionPoints");
         Transform nest = New<Transform>("Nest", task.MP.transform);

@@ -98,10 +98,11 @@ public class PlayerTests : GameTest
         Assert.Equal(0.75f, fox.indicator.fill.fillAmount);
         Assert.Equal(NPCBehaviour.States.Panic, fox.state);
         Assert.True(friend.anim.GetBool("Agrro"));
-        Assert.True(friend.AttackingEnemy);
         InGamePopup popup = scene.pull.GetComponentsInChildren<InGamePopup>().Single();
         Assert.Equal("-5", popup.label.text);
         Assert.Equal(Color.red, popup.label.color);
+        friend.anim_event.SendMessage("Method1");
+        Assert.Equal(10, fox.HP);
         Host.Run(1.1f);
         Assert.False(popup.gameObject.activeSelf);
     }
