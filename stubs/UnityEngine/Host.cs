@@ -92,7 +92,7 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<T> Live<T>() { return objects.Where(o => o.activeInHierarchy && !o.destroyed).SelectMany(o => o.GetComponents<T>()).ToArray(); }
+        static IEnumerable<T> Live<T>() { return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()).ToArray(); }
 
         public static void Frame()
         {
@@ -122,7 +122,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 foreach (Coroutine c in mb.routines.ToArray())
-                    if (c.stepFrame < frame && mb.routines.Contains(c) && (c.waitFor == null ? c.resumeAt <= time + 1e-5 : c.waitFor.isDone) && mb.gameObject.activeInHierarchy) Step(c);
+                    if (c.stepFrame < frame && mb.routines.Contains(c) && c.resumeAt <= time + 1e-5 && mb.gameObject.activeInHierarchy) Step(c);
             Tick("LateUpdate");
             foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
             destroyQueue.Clear();
@@ -181,7 +181,6 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); more = false; }
             if (!more) { c.Stop(); return; }
             c.stepFrame = frame;
-            c.waitFor = c.routine.Current as WWW;
             c.resumeAt = time + (c.routine.Current is WaitForSeconds w ? w.seconds : 0);
         }
 

@@ -212,7 +212,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random generator = new System.Random(0);
+        static System.Random generator = new System.Random();
 
         public static void InitState(int seed) { generator = new System.Random(seed); }
         public static float value { get { return (float)generator.NextDouble(); } }

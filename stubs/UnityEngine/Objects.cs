@@ -46,8 +46,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -219,7 +217,6 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal string name;
         internal double resumeAt;
-        internal WWW waitFor;
         internal int stepFrame;
 
         internal void Stop() { owner.routines.Remove(this); }

@@ -124,7 +124,10 @@ namespace UnityEngine
         public void Play() { startedAt = Time.realtimeSinceStartup; }
     }
 
-    /// <summary>Fetches http://, https:// and file:// addresses for real; the fetch is done when the constructor returns.</summary>
+    /// <summary>
+    /// Fetches http://, https:// and file:// addresses for real; the fetch is done when the
+    /// constructor returns, so a coroutine that yields it goes on in the next frame.
+    /// </summary>
     public sealed class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
