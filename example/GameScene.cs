@@ -122,7 +122,6 @@ public class GameScene
         npc.calm_down_distance = 60;
         npc.dead_timer = 10;
         npc.damage = 10;
-        npc.reward = 10;
         npc.attack_snd = "npc_attack";
         npc.hit_snd = "npc_hit";
         npc.die_snd = "npc_die";
@@ -243,7 +242,6 @@ public class GameScene
         player.back_speed = 5;
         player.rotation_speed = 120;
         player.jump_speed = 2;
-        player.maxVelocityChange = 10;
         player.inertiaCoefficient = 1;
         player.inertiaRotationCoefficient = 1;
         player.jump_target = New<Transform>("JumpTarget", p.transform);
@@ -270,7 +268,6 @@ public class GameScene
         player.jump_energy_price = 5;
         player.attack_energy_price = 5;
         player.fireballAttack_energy_price = 10;
-        player.dash_energy_price = 10;
         player.fireballDamage = 20;
         player.fireballPrefab = Fireball("PlayerFireball", prefabs, 20);
         player.drink_spr = Blank("drink");
