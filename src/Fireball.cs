@@ -23,8 +23,7 @@ public class Fireball : MonoBehaviour {
 		life_time = 0;
 	}
 	/// <summary>
-	/// This overload leaves target unchanged, and OnTriggerEnter damages only the transform held in
-	/// target.
+	/// This overload leaves target unchanged; with no target, OnTriggerEnter damages the NPC hit.
 	/// </summary>
 	public void Cast(Transform caster, int damage)
 	{
@@ -65,12 +64,12 @@ public class Fireball : MonoBehaviour {
 			Hide();
 			return;
 		}
-		if(trigger.transform != target)
+		var npc = trigger.GetComponent<NPCBehaviour>();
+		if(trigger.transform != target && (target != null || npc == null))
 			return;
 		
 		Sounder.Instance.Play(fireSound);
 
-		var npc = trigger.GetComponent<NPCBehaviour>();
 		if(npc != null)
 		{
 			npc.TakeDamage(damage);

@@ -41,12 +41,11 @@ public class FlyingNeutralController : MonoBehaviour
         {
             instance = this; 
         }
-        // Lookups go through instance, so every controller reads its children from the first one
-        // registered. Find returns null if a child is missing.
-        TargetPoint = instance.transform.Find("TargetPoint").transform.position;
-        RangeMin = instance.transform.Find("RangeMin").GetComponent<SphereCollider>();
-        RangeMax = instance.transform.Find("RangeMax").GetComponent<SphereCollider>();         // getting objects that defines range
-        HeightLimits = instance.transform.Find("HeightLimits").GetComponent<BoxCollider>(); 
+        // Find returns null if a child is missing.
+        TargetPoint = transform.Find("TargetPoint").transform.position;
+        RangeMin = transform.Find("RangeMin").GetComponent<SphereCollider>();
+        RangeMax = transform.Find("RangeMax").GetComponent<SphereCollider>();         // getting objects that defines range
+        HeightLimits = transform.Find("HeightLimits").GetComponent<BoxCollider>(); 
 
         var DistanceDifferent = RangeMax.radius - RangeMin.radius;                             // getting random range
         // With int arguments the result is an int from 0 to 358.

@@ -47,7 +47,7 @@ public class Radar : MonoBehaviour
 			radarObjects[i].color = cl_Alpha;
 		}
 
-		for (int i = 1; i < BotCtrl.max_objects; ++i) {
+		for (int i = 1; i <= BotCtrl.max_objects; ++i) {
 			if (npces.Count < i) {
 				break;
 			}

@@ -159,7 +159,7 @@ public class TaskController : MonoBehaviour {
 				return;
 			}
 			
-			Task.TaskKeyValuePair kv = current_task.task_keys_values.First(x => obj.task_keys.Contains(x.task_key));
+			Task.TaskKeyValuePair kv = current_task.task_keys_values.FirstOrDefault(x => obj.task_keys.Contains(x.task_key));
 
 
 			
@@ -168,7 +168,7 @@ public class TaskController : MonoBehaviour {
 				Progress();
 			}
 			
-			if (kv != null && kv.value > 0)
+			else if (kv != null && kv.value > 0)
 			{
 				if (kv != null && kv.value > 0)
 				{

@@ -27,6 +27,7 @@ public class UpgradeBox : MonoBehaviour
         
         items = new Dictionary<StatType, UpgradeItem>();
         items.Add(StatType.health, health);
+        items.Add(StatType.energy, energy);
         items.Add(StatType.hunger, hunger);
         items.Add(StatType.water, water);
 

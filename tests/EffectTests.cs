@@ -68,6 +68,10 @@ public class EffectTests : GameTest
         Assert.Equal(new Vector3(0, 0, -1), turned);
         Assert.True(sparks == null);
         Assert.False(embers == null);
+        Assert.False(embers.activeSelf);
+        embers.SetActive(true);
+        Host.Run(0.6f);
+        Assert.False(embers.activeSelf);
 
         Transform mark = parent.transform.GetChild(0);
         mark.position = new Vector3(0, 7, 0);

@@ -146,18 +146,24 @@ public class LevelTests : GameTest
     [Fact]
     public void Job30_FlyingBirds()
     {
-        FlyingNeutralController flock = null;
+        FlyingNeutralController flock = null, other = null;
+        System.Func<string, Vector3, float, float, FlyingNeutralController> newFlock = (name, position, min, max) =>
+        {
+            FlyingNeutralController controller = GameScene.New<FlyingNeutralController>(name);
+            controller.transform.position = position;
+            GameScene.New<Transform>("TargetPoint", controller.transform);
+            GameScene.New<SphereCollider>("RangeMin", controller.transform).radius = min;
+            GameScene.New<SphereCollider>("RangeMax", controller.transform).radius = max;
+            GameScene.New<BoxCollider>("HeightLimits", controller.transform);
+            controller.Bird = new GameObject(name + "Bird");
+            controller.FlyingDirection = FlyingNeutralController.Direction.Clockwise;
+            controller.FlySpeed = 0.5f;
+            return controller;
+        };
         Host.LoadScene(() =>
         {
-            flock = GameScene.New<FlyingNeutralController>("Flock");
-            flock.transform.position = new Vector3(0, 20, 0);
-            GameScene.New<Transform>("TargetPoint", flock.transform);
-            GameScene.New<SphereCollider>("RangeMin", flock.transform).radius = 10;
-            GameScene.New<SphereCollider>("RangeMax", flock.transform).radius = 20;
-            GameScene.New<BoxCollider>("HeightLimits", flock.transform);
-            flock.Bird = new GameObject("Bird");
-            flock.FlyingDirection = FlyingNeutralController.Direction.Clockwise;
-            flock.FlySpeed = 0.5f;
+            flock = newFlock("Flock", new Vector3(0, 20, 0), 10, 20);
+            other = newFlock("Other", new Vector3(100, 0, 0), 25, 40);
         });
         Host.Run(Host.frameTime);
         Transform bird = flock.Bird.transform;
@@ -170,6 +176,7 @@ public class LevelTests : GameTest
             nearest = System.Math.Min(nearest, distance);
             farthest = System.Math.Max(farthest, distance);
             Assert.Equal(20, bird.position.y, 3);
+            Assert.InRange(Vector3.Distance(other.Bird.transform.position, other.transform.position), 24.5f, 40.5f);
         }
         Assert.InRange(nearest, 9.5f, 10.5f);
         Assert.InRange(farthest, 19.5f, 20.5f);

@@ -129,6 +129,11 @@ public class PlayerTests : GameTest
         Host.Run(1.5f);
         ball = GameObject.Find("PlayerFireball(Clone)");
         Assert.InRange(ball.transform.position.z, 30, 50);
+        Touch(ball.GetComponent<Fireball>(), Player);
+        Assert.Equal(100, Stats[StatType.health]);
+        NPCBehaviour owl = Spawn("Owl", ball.transform.position);
+        Touch(ball.GetComponent<Fireball>(), owl);
+        Assert.True(owl.Dead);
         Host.Run(2.5f);
         Assert.True(ball == null);
     }
@@ -173,6 +178,8 @@ public class PlayerTests : GameTest
         Touch(Player.inter_serch, water, "OnTriggerExit");
         Assert.False(scene.eat.gameObject.activeSelf);
 
+        Touch(GameObject.Find("Crate1").GetComponent<BreakableObject>(), Player);
+        Assert.Equal("Completed: 0/1", scene.task.task_box.progress.text);
         NPCBehaviour fox = scene.task.Current_task.point.GetComponent<NPCBehaviour>();
         Touch(Player.inter_serch, fox);
         Assert.False(scene.eat.gameObject.activeSelf);
@@ -183,6 +190,12 @@ public class PlayerTests : GameTest
         Assert.Equal(90, Stats[StatType.hunger]);
         Assert.Equal(200, StaticData.GoldCurrent);
         Assert.False(fox.Dead, "the eaten fox went back to the pool and came out again as the next target");
+
+        scene.task.SetTask(5);
+        Touch(scene.task, Player);
+        Touch(Player.inter_serch, water);
+        Host.Click(scene.eat);
+        Assert.Equal("Completed: 1/2", scene.task.task_box.progress.text);
     }
 
     [Fact]

@@ -84,6 +84,7 @@ public class ProgressTests : GameTest
         Assert.Equal("350", scene.upgrades.gold.text);
         Assert.Equal("200", scene.upgrades.health.price_label.text);
         Assert.Equal(0.1f, scene.upgrades.health.slider.value);
+        Assert.Equal("200", scene.upgrades.energy.price_label.text);
         Assert.Equal("crit_locked", scene.upgrades.crit.sprite.name);
 
         Host.Click(scene.upgrades.health.button.GetComponent<Button>());
@@ -168,5 +169,9 @@ public class ProgressTests : GameTest
         Assert.Equal(new Vector3(0, 30, 0), marks[2].transform.localPosition);
         Assert.Equal(8.89f, marks[2].GetComponent<RectTransform>().sizeDelta.x, 2);
         Assert.Equal(90, scene.radar.transform.eulerAngles.z, 3);
+
+        Host.Run(12);
+        Assert.Equal(scene.bots.max_objects, scene.bots.GetSpawnedObjects().Count);
+        Assert.All(marks.Skip(1), mark => Assert.Equal(1, mark.color.a));
     }
 }
