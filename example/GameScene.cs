@@ -28,7 +28,7 @@ public class GameScene
     public Radar radar;
     public GameObject ground;
     public Transform prefabs, hud;
-    public Button jump, attack, fireball, grab, eat, ally, menuButton, upgradesButton, clicker, closeMenu, winContinue;
+    public Button jump, attack, fireball, grab, eat, ally, menuButton, upgradesButton, clicker, closeMenu, winContinue, tryAgain;
 
     /// <summary>Loads the scene; extra builds more objects into it before it wakes.</summary>
     public static GameScene Load(Action<GameScene> extra = null)
@@ -220,10 +220,11 @@ public class GameScene
         main.menu = menu;
         main.popup = task.popup;
         main.lose_screen = Inactive(New<Transform>("LoseScreen", hud).gameObject);
+        tryAgain = NewButton("TryAgain", main.lose_screen.transform, main.Reload);
         main.win_screen = New<WinScreen>("WinScreen", hud);
         main.win_screen.money = New<Text>("Money", main.win_screen.transform);
         main.win_screen.anim = main.win_screen.gameObject.AddComponent<Animator>();
-        winContinue = NewButton("Continue", main.win_screen.transform, () => main.win_screen.gameObject.SetActive(false), main.Play);
+        winContinue = NewButton("Continue", main.win_screen.transform, main.Reload);
         Inactive(main.win_screen.gameObject);
         main.MCR = New<MobileControlRig>("MobileControls", hud);
         main.MCR.stick_hint = Inactive(New<Transform>("StickHint", main.MCR.transform).gameObject);

@@ -25,7 +25,13 @@ static class Program
         }
         Host.Click(scene.closeMenu);
 
-        Host.Run(seconds);
+        // Likewise it taps continue on the win screen and try again on the lose screen.
+        for (int i = (int)Math.Round(seconds / Host.frameTime); i > 0; i--)
+        {
+            Host.Frame();
+            if (Host.Click(scene.winContinue)) Console.WriteLine("Won: continue to mission " + StaticData.MissionLevel);
+            if (Host.Click(scene.tryAgain)) Console.WriteLine("Lost: try again");
+        }
 
         PlayerStats stats = scene.player.Stats;
         Console.WriteLine();

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The first class of the game scene: loads the saved data and sets the game going.
@@ -53,8 +54,13 @@ public class MainConroller : MonoBehaviour
             StaticData.HigestLevel = StaticData.MissionLevel;
         }
         StaticData.Save();
-        task_controller.SetTask(StaticData.MissionLevel);
-        task_controller.SOAL.Init();
+    }
+
+    /// <summary>Resumes time and loads the game scene again, on the mission of MissionLevel.</summary>
+    public void Reload()
+    {
+        Play();
+        SceneManager.LoadScene(0);
     }
 
     public void Pause()

@@ -161,6 +161,7 @@ public class StaticData
 		GoldTotal = PlayerPrefs.GetInt ("GoldTotal");
 		PlayerLevel = PlayerPrefs.GetInt ("PlayerLevel");
         HigestLevel = PlayerPrefs.GetInt ("HigestLevel");
+        MissionLevel = HigestLevel;
         Tutorial = PlayerPrefs.GetInt ("Tutorial") == 1;
 
         ally_info.Init(PlayerPrefs.GetInt("AllyCount", 0), PlayerPrefs.GetInt("ChildCount", 0));

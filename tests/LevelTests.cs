@@ -29,12 +29,21 @@ public class LevelTests : GameTest
         Assert.False(MainConroller.Instance.lose_screen.activeSelf);
         Host.Run(1);
         Assert.True(MainConroller.Instance.lose_screen.activeSelf);
+
+        Host.Click(scene.tryAgain);
+        Host.Run(0.1f);
+        Assert.Equal("3", timer.timerText.text);
+        scene.task.CompleteMission();
+        Host.Click(scene.winContinue);
+        Host.Run(4);
+        Assert.False(timer.timerText.gameObject.activeSelf);
+        Assert.False(MainConroller.Instance.lose_screen.activeSelf);
     }
 
     [Fact]
     public void Job27_LevelScenery()
     {
-        StaticData.MissionLevel = 3;
+        StaticData.MissionLevel = 2;
         Light sun = null;
         Material night = new Material(null), day = new Material(null);
         GameObject wrongLevel = null, rightLevel = null, item = null, lamp = null;
@@ -60,6 +69,12 @@ public class LevelTests : GameTest
             GameScene.New<Transform>("Light", lamp.transform).gameObject.SetActive(false);
         });
         Host.Run(Host.frameTime);
+        Assert.True(rightLevel == null);
+        Assert.Same(day, RenderSettings.skybox);
+        Assert.False(scene.task.SOAL.setActiveObj[3].activeSelf);
+        scene.task.CompleteMission();
+        Host.Click(scene.winContinue);
+        Host.Run(0.1f);
         Assert.True(wrongLevel == null);
         Assert.False(rightLevel == null);
         Assert.True(scene.task.SOAL.setActiveObj[3].activeSelf);

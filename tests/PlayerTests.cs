@@ -154,6 +154,7 @@ public class PlayerTests : GameTest
         Assert.Equal(5, StaticData.MissionLevel);
 
         Host.Click(scene.winContinue);
+        Host.Run(0.1f);
         snake = Spawn("Snake", Player.position + Vector3.forward);
         Touch(Player.inter_serch, snake);
         Host.Click(scene.grab);
@@ -221,5 +222,12 @@ public class PlayerTests : GameTest
         Assert.True(MainConroller.Instance.lose_screen.activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.False(Heyzap.HZInterstitialAd.IsAvailable());
+
+        Host.Click(scene.tryAgain);
+        Host.Run(0.1f);
+        Assert.False(MainConroller.Instance.lose_screen.activeSelf);
+        Assert.Equal("Hunt down 2 foxes", scene.task.task_box.task.text);
+        Assert.Equal(100, Stats[StatType.health]);
+        Assert.Equal(1, Time.timeScale);
     }
 }

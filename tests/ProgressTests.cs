@@ -117,10 +117,12 @@ public class ProgressTests : GameTest
         PlayerPrefs.path = PlayerPrefs.path;
         StaticData.Load();
         Assert.True(StaticData.Tutorial);
+        StaticData.HigestLevel = 3;
         StaticData.AddGold(150);
         string second = Start();
         Assert.DoesNotContain("Tutorial:", second);
         Assert.Contains("Gold: 150, level 2, tutorial done: True", second);
+        Assert.Contains("Mission 3: Follow the guide to the nest", second);
     }
 
     /// <summary>Starts the game as its own program, on this test's saved data.</summary>

@@ -122,9 +122,13 @@ public class WorldTests : GameTest
         Host.Run(1.1f);
         Assert.Equal("100", MainConroller.Instance.win_screen.money.text);
         Assert.Equal(2, StaticData.MissionLevel);
-        Assert.Equal("Eat a fox", scene.task.task_box.task.text);
         Assert.Equal(2, PlayerPrefs.GetInt("HigestLevel"));
+        PlayerController winner = Player;
         Host.Click(scene.winContinue);
+        Host.Run(0.1f);
+        Assert.True(winner == null);
+        Assert.Equal("Eat a fox", scene.task.task_box.task.text);
+        Assert.False(MainConroller.Instance.win_screen.gameObject.activeSelf);
         Assert.Equal(1, Time.timeScale);
     }
 

@@ -1,7 +1,8 @@
-// Stand-in for the Unity player loop. Host is this stand-in's own entry for the program that plays
-// the engine's part: it loads a scene built by a callback, runs frames, presses keys, clicks
+// Stand-in for the Unity player loop and UnityEngine.SceneManagement. Host is this stand-in's own
+// entry for the program that plays the engine's part: it loads a scene built by a callback (and
+// builds it again when a script loads it through SceneManager), runs frames, presses keys, clicks
 // buttons, renders and runs editor context menus. Scripts get Awake, OnEnable, Start, FixedUpdate,
-// Update, LateUpdate and OnDisable by name as Unity gives them, plus coroutines and Invoke.
+// Update, LateUpdate, OnDisable and OnDestroy by name as Unity gives them, plus coroutines and Invoke.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +29,8 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static List<Component> pending;
+        static Action scene;
+        internal static bool reload;
         internal static double time, unscaledTime;
         static float fixedLag;
         internal static bool inFixedStep;
@@ -43,6 +46,8 @@ namespace UnityEngine
         /// <summary>Destroys every object that is not kept, builds the new scene, then wakes it in creation order.</summary>
         public static void LoadScene(Action build)
         {
+            scene = build;
+            reload = false;
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !kept.Contains(o)).ToArray()) DestroyNow(go);
             pressed.Clear();
             destroyQueue.Clear();
@@ -126,6 +131,7 @@ namespace UnityEngine
             Tick("LateUpdate");
             foreach (Object obj in destroyQueue.ToArray()) DestroyNow(obj);
             destroyQueue.Clear();
+            if (reload) LoadScene(scene);
         }
 
         static void Tick(string message)
@@ -248,7 +254,7 @@ namespace UnityEngine
         static void Forget(Component c)
         {
             c.destroyed = true;
-            if (c is MonoBehaviour mb) { behaviours.Remove(mb); mb.routines.Clear(); }
+            if (c is MonoBehaviour mb) { if (mb.awoken) Safe(mb, "OnDestroy"); behaviours.Remove(mb); mb.routines.Clear(); }
         }
 
         /// <summary>
@@ -353,5 +359,14 @@ namespace UnityEngine
                 else if (typeof(IList).IsAssignableFrom(t) || (t.IsDefined(typeof(SerializableAttribute), false) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null)) f.SetValue(c, Activator.CreateInstance(t));
             }
         }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>The host holds the one game scene: it is built anew at the end of this frame.</summary>
+        public static void LoadScene(int sceneBuildIndex) { Host.reload = true; }
     }
 }
