@@ -168,7 +168,7 @@ public class GameScene
         prefabs = Inactive(new GameObject("Prefabs")).transform;
         hud = New<Canvas>("HUD").gameObject.AddComponent<RectTransform>();
         main = New<MainConroller>("MainConroller");
-        New<Sounder>("Sounder");
+        Sounder sounder = New<Sounder>("Sounder");
         GameObject ads = new GameObject("Ads");
         ads.AddComponent<MIBEVO_Init>();
         ads.AddComponent<MIBEVO_Show>();
@@ -228,6 +228,7 @@ public class GameScene
         Inactive(main.win_screen.gameObject);
         main.MCR = New<MobileControlRig>("MobileControls", hud);
         main.MCR.stick_hint = Inactive(New<Transform>("StickHint", main.MCR.transform).gameObject);
+        foreach (Button button in hud.GetComponentsInChildren<Button>(true)) button.onClick.AddPersistentListener(sounder.PlayButtonSound);
     }
 
     void BuildPlayer()
@@ -252,7 +253,7 @@ public class GameScene
         player.GrapTarget = New<Transform>("GrapTarget", p.transform);
         player.GrapTarget.localPosition = new Vector3(0, -1, 0);
         player.inter_serch = Trigger<InterractableSercher>("Reach", p.transform, 3);
-        player.enemy_inter_serch = Trigger<InterractableSercher>("EnemyReach", p.transform, 30);
+        player.enemy_inter_serch = Trigger<InterractableSercher>("EnemyReach", p.transform, 3);
         Trigger<PlayerGroundChecker>("GroundChecker", p.transform, 0.5f);
         player.camera = New<Camera>("Camera", p.transform);
         player.playerMotionAudioSource = New<AudioSource>("MotionSound", p.transform);
@@ -431,7 +432,7 @@ public class GameScene
         earn.moneyText = upgrades.goldGUIText;
         Inactive(menu.gameObject);
 
-        menuButton = NewButton("MenuButton", hud, main.Menu);
+        menuButton = NewButton("MenuButton", hud, main.Menu, statistics.Show);
         upgradesButton = NewButton("UpgradesButton", hud, main.Menu, upgrades.Show);
     }
 

@@ -47,6 +47,20 @@ public abstract class GameTest : IDisposable
         target.SendMessage(message, other.GetComponent<Collider>());
     }
 
+    /// <summary>
+    /// The host's contacts as other comes at the player from afar: each reach trigger hears it
+    /// within its radius, until the button shows.
+    /// </summary>
+    protected void Approach(Component other, UnityEngine.UI.Button button)
+    {
+        for (float distance = 40; distance >= 0 && !button.gameObject.activeSelf; distance--)
+        {
+            other.transform.position = Player.position + Vector3.forward * distance;
+            foreach (InterractableSercher reach in Player.GetComponentsInChildren<InterractableSercher>())
+                if (reach.GetComponent<SphereCollider>().radius >= distance) Touch(reach, other);
+        }
+    }
+
     /// <summary>Pops an NPC of the pool at a place, as the spawner does.</summary>
     protected NPCBehaviour Spawn(string key, Vector3 position)
     {

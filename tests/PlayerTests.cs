@@ -170,7 +170,7 @@ public class PlayerTests : GameTest
         Load();
         Food water = GameObject.Find("LakeWater").GetComponent<Food>();
         Stats[StatType.water] = 50;
-        Touch(Player.inter_serch, water);
+        Approach(water, scene.eat);
         Assert.True(scene.eat.gameObject.activeSelf);
         Assert.Equal("drink", Player.btn_eat_image.sprite.name);
         Host.Click(scene.eat);

@@ -41,14 +41,16 @@ public class ProgressTests : GameTest
         Touch(Player.inter_serch, friend);
         Assert.False(scene.ally.gameObject.activeSelf);
         Assert.Equal("You must be at lest level 5 to get a new ally", scene.task.popup.label.text);
+        Touch(Player.inter_serch, friend, "OnTriggerExit");
 
         StaticData.PlayerLevel = 5;
-        Touch(Player.inter_serch, friend);
+        Approach(friend, scene.ally);
         Assert.Equal("ally", Player.btn_ally_image.sprite.name);
         Host.Click(scene.ally);
         Assert.True(friend.ally);
         Assert.Equal(1, PlayerPrefs.GetInt("AllyCount"));
         Assert.Equal("0", PlayerPrefs.GetString("TamedAllies"));
+        friend.transform.position = new Vector3(40, 0, 40);
         float distance = Vector3.Distance(friend.transform.position, Player.position);
         Host.Run(10);
         Assert.True(Vector3.Distance(friend.transform.position, Player.position) < distance - 20, "the ally follows");
@@ -153,6 +155,11 @@ public class ProgressTests : GameTest
         Assert.Equal(new[] { true, false, false }, scene.statistics.breed.Select(b => b.activeSelf));
         Assert.False(scene.statistics.message_herd.gameObject.activeSelf);
         Assert.Equal(200, scene.statistics.herd_parent.sizeDelta.x);
+
+        Host.Click(scene.closeMenu);
+        StaticData.AddGold(200);
+        Host.Click(scene.menuButton);
+        Assert.Equal("Level: 4", scene.statistics.level.text);
     }
 
     [Fact]

@@ -186,7 +186,7 @@ public class UiTests : GameTest
         Host.Run(0.2f);
         Assert.False(Sounder.Instance.IsPlaying("fireball"));
         for (int i = 0; i < 5; i++) Sounder.Instance.Play("eat");
-        Sounder.Instance.PlayButtonSound();
+        Host.Click(scene.menuButton);
         Assert.True(Sounder.Instance.IsPlaying("BtnDown"));
         Assert.Equal(4, Sounder.Instance.GetComponentsInChildren<AudioSource>().Count(s => s.clip.name == "eat"));
     }
