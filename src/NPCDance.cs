@@ -42,10 +42,8 @@ public class NPCDance : MonoBehaviour
         MyTransform.rotation = Quaternion.Euler(0, MyTransform.eulerAngles.y, 0);
         float distancePerTime = speed * Time.fixedDeltaTime;
         Vector3 dir = (target.position - MyTransform.position).normalized;
-        // Conversion to Vector2 keeps only dir's x and y. Translate then applies them in local
-        // space.
-        Vector2 step = dir * distancePerTime;
-        MyTransform.Translate(step);
+        Vector3 step = dir * distancePerTime;
+        MyTransform.Translate(step, Space.World);
     }
 
 }

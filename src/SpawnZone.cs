@@ -43,6 +43,7 @@ public class SpawnZone : MonoBehaviour
 		
 		GameObject go = pull.Pop(GetRndObject());
 		go.transform.position = pos;
+		go.GetComponent<NPCBehaviour>().Init();
 		objects_spawned.Add(go);
 	}
 

@@ -65,11 +65,11 @@ public class WorldTests : GameTest
 
         NPCDance dancer = Spawn("Fox", new Vector3(0, 0, 30)).gameObject.AddComponent<NPCDance>();
         dancer.target = new GameObject("Beacon").transform;
-        dancer.target.position = new Vector3(0, 40, 30);
+        dancer.target.position = new Vector3(0, 0, 40);
         dancer.speed = 5;
         dancer.rotation_speed = 5;
         Host.Run(1);
-        Assert.InRange(dancer.transform.position.y, 4, 6);
+        Assert.InRange(Vector3.Distance(dancer.transform.position, dancer.target.position), 4, 6);
     }
 
     [Fact]
@@ -79,7 +79,7 @@ public class WorldTests : GameTest
         {
             SpawnZone zone = GameScene.Trigger<SpawnZone>("Zone", null, 30);
             zone.transform.position = new Vector3(-400, 0, 0);
-            zone.max_objects = 3;
+            zone.max_objects = 9;
             zone.spawn_radius = 10;
             zone.layer_mask = 1 << GameScene.GroundLayer;
             zone.allowed_objects_keys = new[] { "Snake" };
@@ -98,7 +98,8 @@ public class WorldTests : GameTest
         SpawnZone zone = GameObject.Find("Zone").GetComponent<SpawnZone>();
         Touch(zone, Player);
         var snakes = scene.pull.transform.Find("Snake").GetComponentsInChildren<NPCBehaviour>();
-        Assert.Equal(3, snakes.Count(n => Vector3.Distance(n.position, zone.transform.position) <= 10));
+        Assert.Equal(9, snakes.Count(n => Vector3.Distance(n.position, zone.transform.position) <= 10));
+        Assert.All(snakes, n => Assert.Equal(n.max_hp, n.HP));
         Touch(zone, Player, "OnTriggerExit");
         Assert.Empty(scene.pull.transform.Find("Snake").GetComponentsInChildren<NPCBehaviour>());
     }

@@ -95,6 +95,7 @@ namespace UnityEngine
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
 
         public void Translate(Vector3 translation) { Translate(translation, this); }
+        public void Translate(Vector3 translation, Space relativeTo) { Translate(translation, relativeTo == Space.World ? null : this); }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), this); }
         public void Translate(float x, float y, float z, Transform relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
