@@ -104,7 +104,7 @@ public class Ally : MonoBehaviour, IInterractable
         CheckAttackTimer();
 
         target_rotation = Quaternion.LookRotation(target.position - transform.position);
-        transform.rotation = Quaternion.Slerp(transform.rotation, target_rotation, Time.fixedDeltaTime * rotation_speed);
+        transform.rotation = Quaternion.Slerp(transform.rotation, target_rotation, Time.deltaTime * rotation_speed);
     }
 
     void CheckAgrroTimer()

@@ -22,7 +22,7 @@ public class BreakableObject : MonoBehaviour {
             blocked = true;
             rb.isKinematic = false;
             rb.useGravity = true;
-            rb.AddForce(other.gameObject.transform.position.normalized * destrucitonForce, ForceMode.Impulse);
+            rb.AddForce((transform.position - other.gameObject.transform.position).normalized * destrucitonForce, ForceMode.Impulse);
             Sounder.Instance.Play("break_wood");
             IncrementQuestItem();
         }

@@ -81,13 +81,17 @@ public class CrossPromoBanner : MonoBehaviour
             yield break;
 
         Init(wwwText.text);
+        wwwText.Dispose();
+        if (tempBase.Count == 0)
+            yield break;
 
         // The int overload excludes the upper bound, so the index is 0 to Count-1.
         int selectId = Random.Range(0, tempBase.Count);
 
         WWW www = new WWW(tempBase[selectId].img);
         yield return www;
-        uiBannerImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(www.texture.width / 2, www.texture.height / 2));
+        uiBannerImg.sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f));
+        www.Dispose();
         CanvasBanner.enabled = true;
 
         bannerAppURL = tempBase[selectId].GetUrl();

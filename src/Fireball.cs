@@ -23,11 +23,12 @@ public class Fireball : MonoBehaviour {
 		life_time = 0;
 	}
 	/// <summary>
-	/// This overload leaves target unchanged; with no target, OnTriggerEnter damages the NPC hit.
+	/// This overload clears target; with no target, OnTriggerEnter damages the NPC hit.
 	/// </summary>
 	public void Cast(Transform caster, int damage)
 	{
 		this.damage = damage;
+		target = null;
 		gameObject.SetActive(true);
 		transform.position = caster.position;
 		transform.rotation = caster.rotation;

@@ -103,11 +103,11 @@ public class FlyingNeutralController : MonoBehaviour
         switch (FlyingDirection)
         {
             case Direction.Clockwise: 
-                // Clockwise increases the angle and CounterClockwise decreases it.
-                CurrentAngle += RotationSpeed;
+                // Seen from above, Clockwise decreases the angle and CounterClockwise increases it.
+                CurrentAngle -= RotationSpeed;
                 break;
             case Direction.CounterClockwise:
-                CurrentAngle -= RotationSpeed; 
+                CurrentAngle += RotationSpeed; 
                 break; 
         }
 

@@ -90,6 +90,7 @@ public class NPCBehaviour : Food {
 			// Goes through the normal death path. hp is clamped at 0, so any max_hp up to 1000
 			// ends dead.
 			TakeDamage( 1000 );
+			return;
 		}
 		StopAllCoroutines();
 		StartCoroutine( "cr_StateTimer" );
@@ -170,6 +171,7 @@ public class NPCBehaviour : Food {
 				Idle = true;
 				Agrro = false;
 				speed = 0;
+				StopCoroutine( "cr_StateTimer" );
 				StartCoroutine( "cr_StateTimer" );
 				break;
 			case States.Walk:
@@ -177,6 +179,7 @@ public class NPCBehaviour : Food {
 				Agrro = false;
 				speed = walk_speed;
 				SetRandomDirection();
+				StopCoroutine( "cr_StateTimer" );
 				StartCoroutine( "cr_StateTimer" );
 				break;
 			case States.Agressive:
@@ -332,7 +335,7 @@ public class NPCBehaviour : Food {
 	/// Agrro and AttackRange.
 	/// </summary>
 	public bool Walk { get { return !anim.GetBool( "Idle" ); } set { anim.SetBool( "Idle", !value ); } }
-	public bool Idle { get { return !anim.GetBool( "Idle" ); } set { anim.SetBool( "Idle", value ); } }
+	public bool Idle { get { return anim.GetBool( "Idle" ); } set { anim.SetBool( "Idle", value ); } }
 	public bool Agrro { get { return anim.GetBool( "Agrro" ); } set { anim.SetBool( "Agrro", value ); } }
 	bool AttackRange { get { return anim.GetBool( "AttackRange" ); } set { anim.SetBool( "AttackRange", value ); } }
 

@@ -251,14 +251,13 @@ public class PlayerController : Mono3DBehaviour
     {
         if (!grabing)
         {
-            stats[StatType.energy] -= jump_energy_price;
-
             GrabEnemy = (NPCBehaviour)linked_ojects
                                 .FindLast(x => x.interractale_type == InterractableType.Enemy);
             if (GrabEnemy == null)
             {
                 return;
             }
+            stats[StatType.energy] -= jump_energy_price;
             grabing = true;
             GrabEnemy.TakeGrap();
             GrabEnemy.gameObject.GetComponent<Rigidbody>().useGravity = false;
@@ -392,6 +391,8 @@ public class PlayerController : Mono3DBehaviour
         switch (thrown_food.TypeOfFood)
         {
             case FoodType.WaterSingle:
+                thrown_food.Eated();
+                linked_ojects.Remove(thrown_food);
                 Sounder.Instance.Play(drink_snd.name);
                 break;
             case FoodType.WaterEndless:
@@ -509,7 +510,7 @@ public class PlayerController : Mono3DBehaviour
         float translationSpeedZ = joystic_value.y;
         motionSpeed = 0f;
 
-        float energy_reduction_impact = stats.GetCurrentValue(StatType.energy) /
+        float energy_reduction_impact = (float)stats.GetCurrentValue(StatType.energy) /
                                         stats.GetMaxValue(StatType.energy);
 
         if (energy_reduction_impact < .1f) energy_reduction_impact = .1f;
@@ -517,14 +518,14 @@ public class PlayerController : Mono3DBehaviour
         if (translationSpeedZ > 0)
         {
             motionSpeed = translationSpeedZ * base_speed * Time.fixedDeltaTime
-                          * stats.GetCurrentValue(StatType.energy) / stats.GetMaxValue(StatType.energy);
+                          * energy_reduction_impact;
             inertia.y = motionSpeed;
         }
 
         if (translationSpeedZ < 0)
         {
             motionSpeed = translationSpeedZ * back_speed * Time.fixedDeltaTime 
-                          * stats.GetCurrentValue(StatType.energy) / stats.GetMaxValue(StatType.energy);
+                          * energy_reduction_impact;
             inertia.y = motionSpeed;
         }
 
@@ -594,8 +595,8 @@ public class PlayerController : Mono3DBehaviour
     /// <param name="motionSpeed"></param>
     private void GroundMotion(float motionSpeed)
     {
-        playerMotionAudioSource.mute = true;
-        playerAirMotionAudioSource.mute = false;
+        playerMotionAudioSource.mute = false;
+        playerAirMotionAudioSource.mute = true;
         
         anim.SetFloat("Speed", Mathf.Abs(motionSpeed / base_speed));
         

@@ -3,6 +3,7 @@ using UnityEngine;
 public class PlayerGroundChecker : MonoBehaviour {
 
     PlayerController character;
+    int grounds;
 
     void Start()
     {
@@ -12,9 +13,10 @@ public class PlayerGroundChecker : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        // Only layer 12 counts; each exit clears the flag without counting overlapping colliders.
+        // Only layer 12 counts; the flag clears when the last overlapping ground collider is left.
         if (other.gameObject.layer == 12)
         {
+            grounds++;
             character.IsGrounded = true;
         }
     }
@@ -23,7 +25,8 @@ public class PlayerGroundChecker : MonoBehaviour {
     {
         if (other.gameObject.layer == 12)
         {
-            character.IsGrounded = false;
+            grounds--;
+            character.IsGrounded = grounds > 0;
         }
     }
 }

@@ -20,7 +20,7 @@ public class PopupInfo : MonoBehaviour
 	IEnumerator cr_Show()
 	{
 		Color col = Color.white;
-		float t = show_time;
+		float t = flash_time;
 		label.color = col;
 		yield return new WaitForSeconds(show_time);
 		while (t > 0)

@@ -64,7 +64,8 @@ public class SpawnZone : MonoBehaviour
 		
 		RaycastHit hit;
 		Ray ray = new Ray(point, -Vector3.up);
-		Physics.Raycast(ray, out hit, 500, layer_mask);
+		if (!Physics.Raycast(ray, out hit, 500, layer_mask))
+			return point - Vector3.up * _aux_height;
 		
 		return hit.point;
 	}

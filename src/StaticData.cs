@@ -29,7 +29,7 @@ public class StaticData
 		GoldTotal += value;
 		GoldCurrent += value;
 		
-		if (GoldTotal > GoldToLevel[PlayerLevel-1])
+		while (PlayerLevel <= GoldToLevel.Length && GoldTotal > GoldToLevel[PlayerLevel-1])
 		{
 			GoldTotal -= GoldToLevel[PlayerLevel-1];
 			PlayerLevel++;

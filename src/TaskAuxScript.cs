@@ -30,6 +30,7 @@ public class TaskAuxScript : MonoBehaviour
 			transform.position = positions[id].position;
 			GetComponent<SphereCollider>().radius = radiuses[id];
 			correct_zone = false;
+			arrow.gameObject.SetActive(true);
 		}
 	}
 	

@@ -133,7 +133,7 @@ public class TaskController : MonoBehaviour {
 					}
 					else
 					{
-						if (current_task.ZoneReq){
+						if (current_task.ZoneReq && correct_zone){
 							kv.value--;
 							Progress();
 						}
@@ -226,6 +226,7 @@ public class TaskController : MonoBehaviour {
         if (current_task.ZoneReq) {
             GetComponent<SphereCollider>().radius = current_task.radius;
             transform.position = current_task.point.position;
+            StopCoroutine("cr_FollowDestination");
             StartCoroutine("cr_FollowDestination");
             arrow.gameObject.SetActive(true);
         }
@@ -384,7 +385,7 @@ public class TaskController : MonoBehaviour {
 
         tasks = new List<Task>();
         tasks.Add(new Task(TaskAction.Kill,null,null));
-        string[] missionStrings = MissionText.text.Split('\n');
+        string[] missionStrings = MissionText.text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < missionStrings.Length; i++)
         {
             string[] inStrings = missionStrings[i].Split(',');
@@ -441,13 +442,14 @@ public class TaskController : MonoBehaviour {
             return;
 
         string text = MissionText.text;
-        List<string> strings = text.Split('\n').ToList();
+        List<string> strings = text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+        int i = 0;
         foreach (string s in strings)
         {
             string task_description = s;
-            int i = strings.IndexOf(s);
             tasks[i].description = task_description;
             tasks[i].shortDescription = task_description;
+            i++;
         }
 
     }

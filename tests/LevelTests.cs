@@ -196,7 +196,7 @@ public class LevelTests : GameTest
         Assert.InRange(nearest, 9.5f, 10.5f);
         Assert.InRange(farthest, 19.5f, 20.5f);
         float turned = Mathf.Repeat(Mathf.Rad2Deg * (float)System.Math.Atan2(bird.position.z, bird.position.x) - angle, 360);
-        Assert.InRange(turned, 99, 101);
+        Assert.InRange(turned, 259, 261);
     }
 
     [Fact]
@@ -207,7 +207,7 @@ public class LevelTests : GameTest
         Touch(scene.task, Player);
         BreakableObject crate = GameObject.Find("Crate1").GetComponent<BreakableObject>();
         Touch(crate, Player);
-        Assert.NotNull(crate.GetComponent<Rigidbody>());
+        Assert.True(Vector3.Dot(crate.GetComponent<Rigidbody>().velocity.normalized, (crate.transform.position - Player.position).normalized) > 0.99f);
         Assert.True(Sounder.Instance.IsPlaying("break_wood"));
         Assert.Equal("Completed: 1/2", scene.task.task_box.progress.text);
         Touch(crate, Player);

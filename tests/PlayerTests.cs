@@ -37,7 +37,11 @@ public class PlayerTests : GameTest
         CrossPlatformInputManager.SetAxis("Vertical", 1);
         Host.Run(0.1f);
         Assert.Equal(0.02f, Player.anim.GetFloat("Speed"), 3);
+        BoxCollider ledge = new GameObject("Ledge") { layer = GameScene.GroundLayer }.AddComponent<BoxCollider>();
+        Touch(Player.GetComponentsInChildren<PlayerGroundChecker>()[0], ledge);
         Touch(Player.GetComponentsInChildren<PlayerGroundChecker>()[0], scene.ground.GetComponent<BoxCollider>(), "OnTriggerExit");
+        Assert.True(Player.IsGrounded);
+        Touch(Player.GetComponentsInChildren<PlayerGroundChecker>()[0], ledge, "OnTriggerExit");
         Assert.False(Player.IsGrounded);
     }
 
@@ -59,6 +63,10 @@ public class PlayerTests : GameTest
         float z = Player.position.z;
         Host.Run(1);
         Assert.InRange(Player.position.z - z, 4.5f, 5.5f);
+        Stats[StatType.energy] = 0;
+        z = Player.position.z;
+        Host.Run(1);
+        Assert.InRange(Player.position.z - z, 0.9f, 1.1f);
     }
 
     [Fact]
@@ -136,6 +144,13 @@ public class PlayerTests : GameTest
         Assert.True(owl.Dead);
         Host.Run(2.5f);
         Assert.True(ball == null);
+
+        Fireball kept = new GameObject("KeptBall").AddComponent<Fireball>();
+        kept.destroy = false;
+        kept.Cast(wolf.transform, Player.transform);
+        kept.Cast(Player.transform, 5);
+        Touch(kept, owl = Spawn("Owl", Player.position));
+        Assert.Equal(owl.max_hp - 5, owl.HP);
     }
 
     [Fact]
@@ -177,6 +192,17 @@ public class PlayerTests : GameTest
         Assert.Equal(80, Stats[StatType.water]);
         Assert.True(Sounder.Instance.IsPlaying("drink"));
         Touch(Player.inter_serch, water, "OnTriggerExit");
+        Assert.False(scene.eat.gameObject.activeSelf);
+        Food puddle = GameScene.Trigger<Food>("Puddle", null, 1);
+        puddle.TypeOfFood = FoodType.WaterSingle;
+        puddle.values = new StatValuePair[0];
+        puddle.task_keys = new[] { "Water" };
+        puddle.gameObject.AddComponent<QuestItem>();
+        Host.Run(Host.frameTime);
+        Touch(Player.inter_serch, puddle);
+        Host.Click(scene.eat);
+        Host.Run(Host.frameTime);
+        Assert.True(puddle == null);
         Assert.False(scene.eat.gameObject.activeSelf);
 
         Touch(GameObject.Find("Crate1").GetComponent<BreakableObject>(), Player);

@@ -40,17 +40,18 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void StaticData_GoldLevelsUpOneLevelACallAndPricesFollowStatLevels()
+    public void StaticData_GoldLevelsUpPastEachThresholdAndPricesFollowStatLevels()
     {
         StaticData.AddGold(100);
         Assert.Equal(1, StaticData.PlayerLevel);
         StaticData.AddGold(500);
-        Assert.Equal(2, StaticData.PlayerLevel);
-        Assert.Equal(500, StaticData.GoldTotal);
-        StaticData.AddGold(0);
-        Assert.Equal(3, StaticData.PlayerLevel);
-        Assert.Equal(370, StaticData.GoldTotal);
+        Assert.Equal(5, StaticData.PlayerLevel);
+        Assert.Equal(27, StaticData.GoldTotal);
         Assert.Equal(600, StaticData.GoldCurrent);
+        StaticData.PlayerLevel = 30;
+        StaticData.AddGold(50000);
+        Assert.Equal(30, StaticData.PlayerLevel);
+        Assert.Equal(50600, PlayerPrefs.GetInt("GoldCurrent"));
 
         StaticData.StatLevels[StatType.water] = 4;
         Assert.Equal(500, StaticData.GetUpgradePrice(StatType.water));

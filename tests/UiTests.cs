@@ -198,7 +198,7 @@ public class UiTests : GameTest
         PopupInfo popup = scene.task.popup;
         popup.Show("Hello");
         Assert.Equal("Hello", popup.label.text);
-        Host.Run(5.5f);
+        Host.Run(3.5f);
         Assert.InRange(popup.label.color.a, 0.4f, 0.6f);
         Host.Run(0.6f);
         Assert.False(popup.gameObject.activeSelf);
@@ -221,7 +221,7 @@ public class UiTests : GameTest
         Assert.Equal(2, PlayerPrefs.GetInt("PlayerLevel"));
         panel.GetGold();
         Assert.Equal(1000, StaticData.GoldCurrent);
-        Assert.Equal(3, StaticData.PlayerLevel);
+        Assert.Equal(7, StaticData.PlayerLevel);
         Stats[StatType.health] = 10;
         panel.RefreshPlayer();
         Assert.Equal(100, Stats[StatType.health]);

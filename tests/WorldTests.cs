@@ -28,6 +28,13 @@ public class WorldTests : GameTest
         Assert.True(wolf.gameObject.activeSelf);
         Host.Run(1.5f);
         Assert.False(wolf.gameObject.activeSelf);
+
+        NPCBehaviour corpse = Spawn("Fox", new Vector3(0, 0, 25));
+        corpse.isDead = true;
+        corpse.Init();
+        Assert.Equal(InterractableType.Food, corpse.interractale_type);
+        Host.Run(10.5f);
+        Assert.False(corpse.gameObject.activeSelf);
     }
 
     [Fact]
@@ -113,6 +120,13 @@ public class WorldTests : GameTest
         Assert.Equal("Completed: 1/2", scene.task.task_box.progress.text);
         Assert.NotSame(target, scene.task.Current_task.point);
         Assert.True(scene.task.arrow.gameObject.activeSelf);
+        TaskAuxScript aux = GameScene.Trigger<TaskAuxScript>("Aux", null, 1);
+        aux.arrow = new GameObject("AuxArrow").transform;
+        aux.positions = new[] { aux.transform, target };
+        aux.radiuses = new float[] { 0, 5 };
+        aux.SetMission(0);
+        aux.SetMission(1);
+        Assert.True(aux.arrow.gameObject.activeSelf);
 
         scene.task.Current_task.point.GetComponent<NPCBehaviour>().TakeDamage(100);
         Assert.Equal(100, StaticData.GoldCurrent);

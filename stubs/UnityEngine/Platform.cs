@@ -128,7 +128,7 @@ namespace UnityEngine
     /// Fetches http://, https:// and file:// addresses for real; the fetch is done when the
     /// constructor returns, so a coroutine that yields it goes on in the next frame.
     /// </summary>
-    public sealed class WWW
+    public sealed class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -154,5 +154,7 @@ namespace UnityEngine
         }
 
         int BigEndian(int at) { return bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3]; }
+
+        public void Dispose() { bytes = new byte[0]; }
     }
 }
