@@ -154,7 +154,7 @@ public class NPCBehaviour : Food {
 		}
 	}
 
-	private System.Collections.IEnumerator cr_StateTimer() {
+	private IEnumerator cr_StateTimer() {
 		// One-shot timer. Entering Idle or Walk starts it again, which forms the idle/walk cycle.
 		yield return new WaitForSeconds( Random.Range( min_state_time, max_state_time ) );
 		SetState( (UnityEngine.Random.value < mobility) ? States.Walk : States.Idle );
@@ -325,7 +325,7 @@ public class NPCBehaviour : Food {
 		}
 	}
 
-	private System.Collections.IEnumerator cr_AttackCD() {
+	private IEnumerator cr_AttackCD() {
 		yield return new WaitForSeconds( attack_cd );
 		ActivateAttackTrigger();
 	}

@@ -7,7 +7,7 @@ public class SetChildActiveOnPlayerTrigger : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		this.child = base.gameObject.transform.GetChild(0).gameObject;
+		this.child = transform.GetChild(0).gameObject;
 	}
 
 	private void OnTriggerEnter(Collider trigger)

@@ -42,7 +42,7 @@ public class Task {
     }
 
     public Task Copy () {
-        Task.TaskKeyValuePair[] copy_values = task_keys_values.Select(x => new Task.TaskKeyValuePair() { task_key = x.task_key, value = x.value }).ToArray();
+        TaskKeyValuePair[] copy_values = task_keys_values.Select(x => new TaskKeyValuePair() { task_key = x.task_key, value = x.value }).ToArray();
         return new Task() 
         { 
             task_keys_values = copy_values, 

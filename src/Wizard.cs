@@ -7,15 +7,15 @@ public class Wizard : NPCBehaviour
 	public override void Attack()
 	{
 		// Started by name, so the coroutine method must keep exactly this name.
-		base.StartCoroutine("cr_AttackCD");
+		StartCoroutine("cr_AttackCD");
 		// An empty name skips the sound.
 		if (this.attack_snd != string.Empty)
 		{
 			Sounder.Instance.Play(this.attack_snd);
 		}
 		// Each attack spawns a new fireball, and the prefab needs a Fireball component.
-		Fireball component = UnityEngine.Object.Instantiate<GameObject>(this.fireballPrefab).GetComponent<Fireball>();
-		component.Cast(MainConroller.Instance.player.transform, base.transform);
+		Fireball component = Instantiate(this.fireballPrefab).GetComponent<Fireball>();
+		component.Cast(MainConroller.Instance.player.transform, transform);
 	}
 
 	/// <summary>
@@ -25,7 +25,6 @@ public class Wizard : NPCBehaviour
 	{
 		yield return new WaitForSeconds(this.attack_cd);
 		this.ActivateAttackTrigger();
-		yield break;
 	}
 
 	private void ActivateAttackTrigger()

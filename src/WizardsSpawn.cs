@@ -9,7 +9,7 @@ public class WizardsSpawn : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		this.resp_list = new List<WizardsSpawn.RespawnNode>();
+		this.resp_list = new List<RespawnNode>();
 		this.positions = new Vector3[this.wizards.Length];
 		for (int i = 0; i < this.wizards.Length; i++)
 		{
@@ -21,7 +21,7 @@ public class WizardsSpawn : MonoBehaviour
 
 	private void WizardDie(NPCBehaviour wizard)
 	{
-		WizardsSpawn.RespawnNode respawnNode = new WizardsSpawn.RespawnNode();
+		RespawnNode respawnNode = new RespawnNode();
 		respawnNode.obj = wizard;
 		// Fires once Time exceeds respawn_time; 5 s at 60 fps is roughly 300 frames.
 		respawnNode.max_time = this.respawn_time;
@@ -30,12 +30,12 @@ public class WizardsSpawn : MonoBehaviour
 		this.resp_list.Add(respawnNode);
 	}
 
-	private void Respawn(WizardsSpawn.RespawnNode obj)
+	private void Respawn(RespawnNode obj)
 	{
 		this.resp_list.Remove(obj);
 		obj.obj.Init();
 		// IndexOf always finds the wizard, since only listed wizards subscribe.
-		obj.obj.transform.position = this.positions[Array.IndexOf<NPCBehaviour>(this.wizards, obj.obj)];
+		obj.obj.transform.position = this.positions[Array.IndexOf(this.wizards, obj.obj)];
 	}
 
 	private void Update()
@@ -79,11 +79,11 @@ public class WizardsSpawn : MonoBehaviour
 
 	private Vector3[] positions;
 
-	private List<WizardsSpawn.RespawnNode> resp_list;
+	private List<RespawnNode> resp_list;
 
 	private class RespawnNode
 	{
-		public event Action<WizardsSpawn.RespawnNode> OnComplete;
+		public event Action<RespawnNode> OnComplete;
 
 		public float Time
 		{

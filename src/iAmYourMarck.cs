@@ -8,13 +8,13 @@ public class iAmYourMarck : MonoBehaviour
 	/// </summary>
 	private void Start()
 	{
-		this.pl = base.transform.parent;
+		this.pl = transform.parent;
 	}
 
 	private void Update()
 	{
-		base.transform.position = new Vector3(this.pl.position.x, base.transform.position.y, this.pl.position.z);
-		base.transform.localEulerAngles = this.rotation;
+		transform.position = new Vector3(this.pl.position.x, transform.position.y, this.pl.position.z);
+		transform.localEulerAngles = this.rotation;
 	}
 
 	public Vector3 rotation;

@@ -31,9 +31,9 @@ namespace AppAdvisory.VSRATE
 				this.SetColorAlpha(this.stars[j], 0f);
 			}
 			// Listeners receive the zero-based index, not the star count.
-			if (StarsManager.onNewratingEvent != null)
+			if (onNewratingEvent != null)
 			{
-				StarsManager.onNewratingEvent(num);
+				onNewratingEvent(num);
 			}
 		}
 
@@ -44,7 +44,7 @@ namespace AppAdvisory.VSRATE
 			obj.GetComponent<Image>().color = color;
 		}
 
-		public static event StarsManager.OnNewratingEventHandler onNewratingEvent;
+		public static event OnNewratingEventHandler onNewratingEvent;
 
 		public GameObject[] stars;
 
