@@ -13,7 +13,7 @@ public class Radar : MonoBehaviour
     private List<NPCBehaviour> npces;
     private float R = 1;
     private Color cl_Alpha;
-	private float a;
+	private float angle;
 	private float ScaleFactor = 1f;
 
     void Start()
@@ -37,9 +37,9 @@ public class Radar : MonoBehaviour
     }
 
 	void Update() {
-		a = player.RotY;
+		angle = player.RotY;
 		// Rotating by the player's yaw keeps the player's heading pointing up.
-		transform.rotation = Quaternion.Euler(0, 0, a);
+		transform.rotation = Quaternion.Euler(0, 0, angle);
 		npces = BotController.Instance.GetSpawnedObjects();
 
 		for (int i = 1; i < radarObjects.Length; ++i) {

@@ -11,9 +11,9 @@ public class URLButton : MonoBehaviour
 	private void SetCompanyName()
 	{
 		// The identifier must be at least 15 characters long, or Substring throws.
-		string text = this.bundle.Substring(0, 15);
+		string prefix = this.bundle.Substring(0, 15);
 		// An unmatched prefix leaves companyName unchanged, which is null if it was never set.
-		switch (text)
+		switch (prefix)
 		{
 		case "com.gamemaveric":
 			// The plus signs stand for spaces in the search query.

@@ -14,8 +14,8 @@ public class Wizard : NPCBehaviour
 			Sounder.Instance.Play(this.attack_snd);
 		}
 		// Each attack spawns a new fireball, and the prefab needs a Fireball component.
-		Fireball component = Instantiate(this.fireballPrefab).GetComponent<Fireball>();
-		component.Cast(MainConroller.Instance.player.transform, transform);
+		Fireball fireball = Instantiate(this.fireballPrefab).GetComponent<Fireball>();
+		fireball.Cast(MainConroller.Instance.player.transform, transform);
 	}
 
 	/// <summary>
