@@ -146,11 +146,7 @@ public class BotController : MonoBehaviour
     /// </summary>
     public Transform GetNPCWithKeyCatch(string key)
     {
-        Transform goalNpc = null;
-
-        goalNpc = spawnWithKey(key);
-
-        return goalNpc;
+        return spawnWithKey(key);
     }
 
     Transform spawnWithKey(string key)

@@ -36,9 +36,7 @@ public class CrossPromoBanner : MonoBehaviour
         /// </summary>
         public string GetUrl()
         {
-            string url = string.Empty;
-            url = string.Format("market://details?id={0}", bundle);
-            return url;
+            return string.Format("market://details?id={0}", bundle);
         }
     }
     public List<CrossGame> tempBase = new List<CrossGame>();
@@ -64,15 +62,13 @@ public class CrossPromoBanner : MonoBehaviour
 
     IEnumerator ShowBanner()
     {
-        string platform = "Default";
-        platform = "android";
+        string platform = "android";
         
         // A delay of zero or less falls back to 0.15 s, which is what happens when Start sets
         // delay to -1.
         yield return new WaitForSeconds(delay > 0 ? delay : 0.15f);
 
-        string url = string.Empty;
-        url += string.Format(bannerServerURL, GetCompanyName(), platform);
+        string url = string.Format(bannerServerURL, GetCompanyName(), platform);
         WWW wwwText = new WWW(url);
         yield return wwwText;
 

@@ -263,7 +263,7 @@ public class NPCBehaviour : Food {
 				Sounder.Instance.Play( hit_snd );
 			}
 			if( indicator.isActiveAndEnabled ) {
-				indicator.value = (float)hp / (float)max_hp;
+				indicator.value = (float)hp / max_hp;
 			}
 			// A hit that does not kill always provokes attack or flight.
 			ToBattleState();

@@ -264,8 +264,7 @@ public class PlayerController : Mono3DBehaviour
             GrabEnemy.gameObject.GetComponent<BoxCollider>().enabled = false;
             GrabEnemy.gameObject.GetComponent<CapsuleCollider>().enabled = false;
             GrabEnemy.enabled = false;
-            Vector3 vector3 = GrapTarget.gameObject.transform.position;
-            GrabEnemy.gameObject.transform.position = new Vector3(vector3.x, vector3.y, vector3.z);
+            GrabEnemy.gameObject.transform.position = GrapTarget.gameObject.transform.position;
 
             GrabEnemy.gameObject.transform.parent = GrapTarget.gameObject.transform;
             
@@ -581,8 +580,6 @@ public class PlayerController : Mono3DBehaviour
         
         var up_down = playerHeight.Value * base_speed * Time.fixedDeltaTime * 2 ;
 
-        float moveVertical = CnControls.CnInputManager.GetAxisRaw("Vertical");
-
         trans.Translate(0, up_down, motionSpeed);
         playerMotionAudioSource.mute = true;
         playerAirMotionAudioSource.mute = false;
@@ -602,7 +599,6 @@ public class PlayerController : Mono3DBehaviour
         
         playerMotionAudioSource.pitch = Mathf.Clamp(motionSpeed / base_speed, 0.65f, 1.00f);
 
-        float moveVertical = CnControls.CnInputManager.GetAxisRaw("Vertical");
         var up_down = playerHeight.Value * base_speed * Time.fixedDeltaTime * 2;
         trans.Translate(0, up_down ,  motionSpeed);
     }

@@ -1,5 +1,5 @@
-// Stand-in for the on-screen joystick packages (UnityStandardAssets.CrossPlatformInput and
-// CnControls): one set of virtual axes that the host sets, as a thumb on the stick would.
+// Stand-in for the on-screen joystick package (UnityStandardAssets.CrossPlatformInput): one set
+// of virtual axes that the host sets, as a thumb on the stick would.
 using System.Collections.Generic;
 
 namespace UnityStandardAssets.CrossPlatformInput
@@ -10,13 +10,5 @@ namespace UnityStandardAssets.CrossPlatformInput
 
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
         public static void SetAxis(string name, float value) { axes[name] = UnityEngine.Mathf.Clamp(value, -1, 1); }
-    }
-}
-
-namespace CnControls
-{
-    public static class CnInputManager
-    {
-        public static float GetAxisRaw(string name) { return UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.GetAxis(name); }
     }
 }
